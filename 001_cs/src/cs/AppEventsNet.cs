@@ -3,6 +3,7 @@ namespace Rentadex.BelriTia.AutoCad
     using Rentadex.BelriTia.Common;
     using System;
     using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
 
     public static class AppEventsNet
     {
@@ -44,6 +45,19 @@ namespace Rentadex.BelriTia.AutoCad
 
         static unsafe AppEventsNet()
         {
+            visualStyleChangedHandler = (IVisualStyleChangedEventHandler*) Marshal.AllocHGlobal(sizeof(IVisualStyleChangedEventHandler));
+            handler = (AppEventsHandler*) Marshal.AllocHGlobal(sizeof(AppEventsHandler));
+            handler->VisualStyleChangedHandler = visualStyleChangedHandler;
+            ModuleSupport.ModuleUninitializer._ModuleUninitializer.AddHandler(new EventHandler(ReleaseNative));
+        }
+
+        private static unsafe void ReleaseNative(object sender, EventArgs e)
+        {
+            NativeModule.SetEventHandlingState(handler, false);
+            Marshal.FreeHGlobal((IntPtr) handler);
+            Marshal.FreeHGlobal((IntPtr) visualStyleChangedHandler);
+            handler = null;
+            visualStyleChangedHandler = null;
         }
     }
 

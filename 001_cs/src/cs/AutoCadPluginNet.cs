@@ -1,13 +1,11 @@
 using System;
 
-using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.EditorInput;
-using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.Windows;
 using Rentadex.BelriTia.AutoCad;
 using System.Runtime.InteropServices;
+using System.Windows.Input;
 
 namespace Rentadex.BelriTia.AutoCad
 {
@@ -19,6 +17,29 @@ namespace Rentadex.BelriTia.AutoCad
         private IAutoCadUserInterfaceNet menu;
         private IAutoCadWrapperNet wrapper;
         private bool initialized = false;
+
+        public AutoCadPluginNet()
+        {
+            commandHandler = new AutoCadPluginCommandHandler();
+            commandHandler.CanExecuteCommand += new AutoCadPluginCanExecuteEventHandler(OnCanExecuteCommand);
+            commandHandler.ExecutedCommand += new AutoCadPluginExecutedEventHandler(OnExecuteCommand);
+        }
+
+        public virtual bool Initialized
+        {
+            get
+            {
+                return initialized;
+            }
+        }
+
+        public virtual ICommand CommandHandler
+        {
+            get
+            {
+                return commandHandler;
+            }
+        }
 
         public virtual void Initialize()
         {
@@ -132,6 +153,37 @@ namespace Rentadex.BelriTia.AutoCad
             return currentWrapper.CanExecuteCommand(nr);
         }
 
+        public virtual void ExecuteCommand(string command, object parameter)
+        {
+            IAutoCadWrapperNet currentWrapper = wrapper;
+            if (currentWrapper != null)
+            {
+                currentWrapper.ExecuteCommand(command, parameter);
+            }
+        }
+
+        public virtual bool CanExecuteCommand(string command, object parameter)
+        {
+            IAutoCadWrapperNet currentWrapper = wrapper;
+            if (currentWrapper == null)
+            {
+                return false;
+            }
+
+            return currentWrapper.CanExecuteCommand(command, parameter);
+        }
+
+        public virtual IAutoCadUIEntryWrapper GetUIElements(string context)
+        {
+            IAutoCadWrapperNet currentWrapper = wrapper;
+            if (currentWrapper == null)
+            {
+                return null;
+            }
+
+            return currentWrapper.GetUIElements(context);
+        }
+
         private void OnTerminating(object sender, EventArgs e)
         {
             Terminate();
@@ -157,6 +209,16 @@ namespace Rentadex.BelriTia.AutoCad
         {
             RibbonItem item = (RibbonItem)e.Parameter;
             ExecuteCommand(item.Text, e.Parameter);
+        }
+
+        private void DestroyManaged()
+        {
+            End();
+        }
+
+        private void DestroyNative()
+        {
+            End();
         }
 
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
