@@ -3,8 +3,6 @@ using System;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.Windows;
-using Rentadex.BelriTia.AutoCad;
-using System.Runtime.InteropServices;
 using System.Windows.Input;
 
 namespace Rentadex.BelriTia.AutoCad
@@ -221,8 +219,7 @@ namespace Rentadex.BelriTia.AutoCad
             End();
         }
 
-        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
             if (disposing)
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using System.Runtime.InteropServices;
 
 namespace Rentadex.BelriTia.AutoCad
 {
@@ -25,7 +24,7 @@ namespace Rentadex.BelriTia.AutoCad
             }
         }
 
-        public virtual void raise_VisualStyleChanged(string style)
+        public virtual void RaiseVisualStyleChanged(string style)
         {
             AppEventsNet.RaiseVisualStyleChanged(style);
         }
@@ -161,8 +160,7 @@ namespace Rentadex.BelriTia.AutoCad
             }
         }
 
-        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
             if (disposing)
             {

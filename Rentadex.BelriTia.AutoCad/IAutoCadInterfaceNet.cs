@@ -55,5 +55,5 @@ namespace Rentadex.BelriTia.AutoCad
         IAutoCadUIEntryWrapper Parent { get; set; }
         List<IAutoCadUIEntryWrapper> Children { get;  }
 
-    };
+    }
 }
